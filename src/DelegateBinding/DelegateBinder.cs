@@ -1,0 +1,38 @@
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+
+namespace DelegateBinding
+{
+    internal class DelegateBinder
+    {
+        internal static Module ManifestModule;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void BindDelegateFields(int typemdt)
+        {
+            Type type = ManifestModule.ResolveType(33554432 + typemdt);
+            foreach (FieldInfo fieldInfo in type.GetFields())
+            {
+                MethodInfo method = (MethodInfo)ManifestModule.ResolveMethod(fieldInfo.MetadataToken + 100663296);
+                // A null target sets a static field.
+                fieldInfo.SetValue(null, (Delegate)Delegate.CreateDelegate(type, method));
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DelegateBinder() =>
+            App.Stubs.EmptyHelper.DoNothing();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static DelegateBinder()
+        {
+            App.Stubs.EmptyHelper.DoNothing();
+            // Set once, before any binding call resolves tokens against it.
+            ManifestModule = typeof(DelegateBinder).Assembly.ManifestModule;
+        }
+
+        internal delegate void NotifyHandler(object o);
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Windows.Forms;
+
+namespace RadioHost
+{
+    internal static class Launcher
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [STAThread]
+        private static void Main()
+        {
+            // Enables themed controls.
+            Application.EnableVisualStyles();
+            // Must run before any window is created; WinForms throws InvalidOperationException if
+            // called afterward.
+            Application.SetCompatibleTextRenderingDefault(false);
+            App.Stubs.EmptyHelper.DoNothing();
+            Application.Run(new VeldaRex.Form1());
+        }
+    }
+}
