@@ -127,6 +127,7 @@ namespace VeldaRex
 			stationComboBox.DataSource = bs.DataSource;
 
 			stationComboBox.SelectedIndex = 0;
+			streamUrl = (string)stationComboBox.SelectedValue;
 			stationComboBox.SelectedIndexChanged += new EventHandler(StationComboBox_SelectedIndexChanged);
 
 			LoadHistory();
@@ -302,8 +303,8 @@ namespace VeldaRex
 
 			lock (playLock)
 			{
-				// With no station selected yet, playback does nothing and the Play button text
-				// stays unchanged.
+				// Without a stream address, playback does nothing and the Play button text stays
+				// unchanged.
 				if (String.IsNullOrEmpty(streamUrl)) return;
 
 				if (streamUrl != string.Empty)
@@ -786,7 +787,6 @@ namespace VeldaRex
 			String value = "";
 			try
 			{
-				new RegistryPermission(RegistryPermissionAccess.Read | RegistryPermissionAccess.Write, "HKEY_CURRENT_USER\\SOFTWARE\\DMRadioWorld");
 				RegistryKey key = Registry.CurrentUser.OpenSubKey("SOFTWARE\\DMRadioWorld", true);
 				// When the key does not exist, OpenSubKey returns null and the exception is
 				// caught, giving an empty string.
@@ -805,7 +805,6 @@ namespace VeldaRex
 
 		public void SetValue(String name, String val)
 		{
-			new RegistryPermission(RegistryPermissionAccess.Read | RegistryPermissionAccess.Write, "HKEY_CURRENT_USER\\SOFTWARE\\DMRadioWorld");
 			var key = Registry.CurrentUser.OpenSubKey("SOFTWARE\\DMRadioWorld", true);
 			if (key != null)
 			{
@@ -887,7 +886,7 @@ namespace VeldaRex
 			// 
 			// stationComboBox
 			// 
-			this.stationComboBox.DisplayMember = "Name";
+			this.stationComboBox.DisplayMember = "Title";
 			this.stationComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.stationComboBox.FormattingEnabled = true;
 			this.stationComboBox.Location = new System.Drawing.Point(78, 70);
@@ -1040,7 +1039,7 @@ namespace VeldaRex
 			// 
 			this.minimizeMenuItem.Name = "minimizeMenuItem";
 			this.minimizeMenuItem.Size = new System.Drawing.Size(160, 24);
-			this.minimizeMenuItem.Text = "Maximize";
+			this.minimizeMenuItem.Text = "Minimize to Tray";
 			this.minimizeMenuItem.Click += new System.EventHandler(this.MinimizeMenuItem_Click);
 			// 
 			// exitMenuItem
