@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -10,8 +9,7 @@ namespace Tests
         [Fact]
         public void TheWindowListsTheStationsByTitleAndTheSkinsWithTheSavedOneChecked()
         {
-            Directory.CreateDirectory(Path.Combine(Window.Folder, "styles"));
-            File.WriteAllText(Path.Combine(Window.Folder, "styles", "Blue.ssk"), "");
+            Window.WriteSkin("Blue.ssk");
             Window.SaveStyle("Blue.ssk");
             using (var window = new Window())
             {

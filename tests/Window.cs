@@ -16,8 +16,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The player as Launcher.Main runs it, on a thread of its own, with the stations a test
-    /// starts; it reaches the window's private parts by name.
+    /// The window as Launcher makes and runs it, on a thread of its own, with the test's folder
+    /// beside it and the stations a test starts; it reaches the window's private parts by name.
     /// </summary>
     internal sealed class Window : IDisposable
     {
@@ -51,6 +51,12 @@ namespace Tests
             {
                 key.SetValue("style", style);
             }
+        }
+
+        internal static void WriteSkin(string name)
+        {
+            Directory.CreateDirectory(Path.Combine(Folder, "styles"));
+            File.WriteAllText(Path.Combine(Folder, "styles", name), "");
         }
 
         internal static void WriteHistory(params string[] lines) =>

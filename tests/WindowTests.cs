@@ -46,8 +46,7 @@ namespace Tests
         [Fact]
         public void AChosenSkinIsSavedHandedOnAndCheckedAndAnUnknownOneFallsBack()
         {
-            Directory.CreateDirectory(Path.Combine(Window.Folder, "styles"));
-            File.WriteAllText(Path.Combine(Window.Folder, "styles", "Blue.ssk"), "");
+            Window.WriteSkin("Blue.ssk");
             Window.SaveStyle("DMSkin-New.ssk");
             using (var window = new Window())
             {
