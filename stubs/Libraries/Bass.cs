@@ -178,7 +178,7 @@ namespace Un4seen.Bass
 
         private static bool Done(bool? result)
         {
-            if (result == false) error = BASSError.BASS_ERROR_HANDLE;
+            error = result == true ? BASSError.BASS_OK : BASSError.BASS_ERROR_HANDLE;
             return result == true;
         }
     }
@@ -263,8 +263,11 @@ namespace Un4seen.Bass
         {
             clockTimer.Dispose();
             client.Close();
-            lock (metaTexts) metaTexts.ForEach(Marshal.FreeHGlobal);
-            lock (metaTexts) metaTexts.Clear();
+            lock (metaTexts)
+            {
+                metaTexts.ForEach(Marshal.FreeHGlobal);
+                metaTexts.Clear();
+            }
         }
 
         internal bool Play(bool play)
