@@ -56,7 +56,7 @@ namespace Tests
                 window.Play();
                 Window.Until(() => window.Text("titleLabel") == "Lluvia en Lima");
                 Assert.EndsWith("Maria Quispe", window.Text("artistLabel"));
-                Assert.Equal(2, window.Rows);
+                Window.Until(() => window.Rows == 2);
                 Window.Until(() => window.Run(() => window.Get<NotifyIcon>("trayIcon").BalloonTipText) == Lima);
                 // The same title comes in each metadata block, and again from the station's list.
                 Thread.Sleep(5000);
