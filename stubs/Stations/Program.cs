@@ -1,5 +1,6 @@
-// Starts the stations named in a list: one a line, "port bitrate seconds-each titles-file name",
-// where the titles file (one "Artist - Title" a line) lies beside the list.
+// Starts the station stand-ins (see Station.cs) named in a list, one a line:
+// "port bitrate seconds-each titles-file name"; each titles file, one "Artist - Title" a
+// line, lies beside the list.
 using System;
 using System.IO;
 using System.Threading;
