@@ -91,6 +91,9 @@ namespace Tests
                 Window.Until(() => reconnect.Enabled);
                 station.Start();
                 Window.Until(() => window.Get<int>("stream") != first && Bass.BASS_StreamGetFilePosition(window.Get<int>("stream"), BASSStreamFilePosition.BASS_FILEPOS_DOWNLOAD) > 0);
+                window.Call("OnStallSync", 0, window.Get<int>("stream"), 0, IntPtr.Zero);
+                window.Play();
+                Assert.False(reconnect.Enabled);
             }
         }
 
@@ -102,6 +105,7 @@ namespace Tests
             {
                 window.Run(() => window.Get<ComboBox>("stationComboBox").SelectedIndex = 3);
                 Assert.Equal(0, window.Get<int>("stream"));
+                Assert.Equal("Play", window.Text("playButton"));
                 Assert.Equal("", window.Text("titleLabel"));
                 Assert.Equal(0, window.Rows);
             }

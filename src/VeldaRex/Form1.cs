@@ -239,13 +239,12 @@ namespace VeldaRex
 
 				lastTitle = tagInfo.title;
 				lastArtist = tagInfo.artist;
-				// Waits until 3 seconds before the new song is audible, records that as its start,
-				// then waits the last 3 seconds before updating labels; the elapsed display
-				// therefore starts about 3 seconds ahead of the label change.
+				// Waits until 3 seconds before the new song is audible, then the last 3 seconds,
+				// and records that moment as its start, when the labels change.
 				double wait = delay;
 				if (wait - 3 > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(wait - 3));
-				trackStartTime = DateTime.Now;
 				System.Threading.Thread.Sleep(TimeSpan.FromSeconds(3));
+				trackStartTime = DateTime.Now;
 				try
 				{
 					if (tagInfo.artist != null)
@@ -283,10 +282,14 @@ namespace VeldaRex
 			playMenuItem.Text = "Play";
 			isPlaying = false;
 			elapsedTimer.Stop();
-			Un4seen.Bass.Bass.BASS_ChannelRemoveSync(stream, metaSyncHandle);
-			Un4seen.Bass.Bass.BASS_ChannelRemoveSync(stream, stallSyncHandle);
-			Un4seen.Bass.Bass.BASS_ChannelStop(stream);
-			Un4seen.Bass.Bass.BASS_StreamFree(stream);
+			reconnectTimer.Stop();
+			lock (playLock)
+			{
+				Un4seen.Bass.Bass.BASS_ChannelRemoveSync(stream, metaSyncHandle);
+				Un4seen.Bass.Bass.BASS_ChannelRemoveSync(stream, stallSyncHandle);
+				Un4seen.Bass.Bass.BASS_ChannelStop(stream);
+				Un4seen.Bass.Bass.BASS_StreamFree(stream);
+			}
 		}
 
 		private void StartPlayback()
@@ -314,6 +317,12 @@ namespace VeldaRex
 					Un4seen.Bass.Bass.BASS_ChannelStop(stream);
 					Un4seen.Bass.Bass.BASS_StreamFree(stream);
 					stream = Un4seen.Bass.Bass.BASS_StreamCreateURL(streamUrl, 0, Un4seen.Bass.BASSFlag.BASS_STREAM_STATUS, null, IntPtr.Zero);
+					// A station that can't be reached leaves the player stopped.
+					if (stream == 0)
+					{
+						StopPlayback();
+						return;
+					}
 				}
 
 				tagInfo = new Un4seen.Bass.AddOn.Tags.TAG_INFO(streamUrl);
@@ -630,17 +639,17 @@ namespace VeldaRex
 
 		private void Reconnect()
 		{
-			// Guards against two reconnect attempts rebuilding the stream at once; it does not
-			// share playLock with StartPlayback.
-			lock (reconnectLock)
+			// Shares playLock with StartPlayback and StopPlayback, so only one of them rebuilds or
+			// frees the stream at a time; after a stop it does nothing.
+			lock (playLock)
 			{
+				if (!isPlaying) return;
 				Un4seen.Bass.Bass.BASS_ChannelRemoveSync(stream, metaSyncHandle);
 				Un4seen.Bass.Bass.BASS_ChannelRemoveSync(stream, stallSyncHandle);
 				Un4seen.Bass.Bass.BASS_ChannelStop(stream);
 				Un4seen.Bass.Bass.BASS_StreamFree(stream);
 				stream = Un4seen.Bass.Bass.BASS_StreamCreateURL(streamUrl, 0, Un4seen.Bass.BASSFlag.BASS_STREAM_STATUS, null, IntPtr.Zero);
-				// A failed connect leaves stream at 0 with no stall sync, so no further reconnect
-				// is scheduled.
+				// A failed connect leaves stream at 0 with no stall sync, so the timer tries again.
 				if (stream != 0)
 				{
 					ChangeVolume(volumeTrackBar.Value / 100f);
@@ -652,6 +661,10 @@ namespace VeldaRex
 					{
 						trackStartTime = DateTime.Now;
 					}
+				}
+				else
+				{
+					reconnectTimer.Start();
 				}
 			}
 		}
