@@ -10,7 +10,7 @@ namespace Tests
     public class WindowTests
     {
         [Fact]
-        public void TheHistoryFillsTheGridAtStartAndStopsAtALineWithTooFewFields()
+        public void TheHistoryFillsTheGridAtStartAndSkipsALineWithTooFewFields()
         {
             Window.WriteHistory(Enumerable.Range(1, 12).Select(i => "Artist " + i + "\tTitle " + i + "\t2026-12-" + (i + 10) + " 10:00:00").ToArray());
             using (var window = new Window())
@@ -23,8 +23,7 @@ namespace Tests
             Window.WriteHistory("Artist 1\tTitle 1\t2026-12-11 10:00:00", "Artist 2 - Title 2", "Artist 3\tTitle 3\t2026-12-13 10:00:00");
             using (var window = new Window())
             {
-                Assert.Equal(1, window.Rows);
-                Window.Until(() => Window.Holding(Window.Logged("rawFolderPath", "rawErrorPath"), "Can't read history"));
+                Assert.Equal(new object[] { "Artist 1", "Artist 3" }, window.Run(() => window.Get<DataGridView>("historyGrid").Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value).ToArray()));
             }
         }
 

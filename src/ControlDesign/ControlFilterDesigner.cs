@@ -33,6 +33,7 @@ namespace ControlDesign
 			e.Remove(StringPool.oOflS8TS4T(5350));
 			e.Remove(StringPool.oOflS8TS4T(5362));
 			e.Remove(StringPool.oOflS8TS4T(5384));
+			base.PostFilterProperties(e);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -210,9 +210,9 @@ namespace VeldaRex
 
 		private int GetBitrate()
 		{
-			// A nonzero bitrate comes from the stream tags in kbit/s and is scaled by 1024 here,
-			// so 128 becomes 131072 bit/s.
-			if (bitrate > 0) return bitrate * 1024;
+			// A nonzero bitrate comes from the stream tags in kbit/s and is scaled by 1000 here,
+			// so 128 becomes 128000 bit/s.
+			if (bitrate > 0) return bitrate * 1000;
 
 			long filePosition = Un4seen.Bass.Bass.BASS_StreamGetFilePosition(stream, Un4seen.Bass.BASSStreamFilePosition.BASS_FILEPOS_CURRENT);
 			long bytePosition = Un4seen.Bass.Bass.BASS_ChannelGetPosition(stream, Un4seen.Bass.BASSMode.BASS_POS_DECODE);
@@ -713,8 +713,9 @@ namespace VeldaRex
 					foreach (string line in lines)
 					{
 						// Each history line is artist, title and date separated by tabs. A line
-						// with fewer than three fields throws and stops loading the rest.
+						// with fewer than three fields is skipped.
 						var parts = line.Split('\t');
+						if (parts.Length < 3) continue;
 						DateTime airedAt = DateTime.Now;
 						// An unparsable date leaves airedAt as DateTime.MinValue, since TryParse
 						// resets the out value on failure.
@@ -806,8 +807,8 @@ namespace VeldaRex
 				if (key.GetValue(name) != null)
 				{
 					value = key.GetValue(name).ToString();
-					key.Close();
 				}
+				key.Close();
 			}
 			catch (Exception)
 			{
@@ -839,7 +840,7 @@ namespace VeldaRex
 			bytes = md5.ComputeHash(bytes);
 			String result = "";
 			for (int i = 0; i < bytes.Length; i++)
-				result += bytes[i].ToString("x").ToLower();
+				result += bytes[i].ToString("x2").ToLower();
 			return result;
 		}
 
