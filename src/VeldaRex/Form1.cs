@@ -72,7 +72,6 @@ namespace VeldaRex
 		private ToolStripMenuItem clearHistoryGridMenuItem;
 
 		private static readonly Object playLock = new Object();
-		private static readonly Object reconnectLock = new Object();
 
 		private ToolStripMenuItem clearHistoryMenuItem;
 		private ToolStripMenuItem skinMenuItem;
