@@ -11,10 +11,6 @@ namespace ControlDesign
 	internal class ControlFilterDesigner : ControlDesigner
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ControlFilterDesigner() => 
-			App.Stubs.EmptyHelper.DoNothing();
-		
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void PostFilterProperties(IDictionary e)
 		{
 			// Each key comes from the string pool by offset; changing an offset removes a

@@ -22,13 +22,8 @@ namespace DelegateBinding
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DelegateBinder() =>
-            App.Stubs.EmptyHelper.DoNothing();
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static DelegateBinder()
         {
-            App.Stubs.EmptyHelper.DoNothing();
             // Set once, before any binding call resolves tokens against it.
             ManifestModule = typeof(DelegateBinder).Assembly.ManifestModule;
         }

@@ -14,7 +14,6 @@ namespace RadioHost
             // Must run before any window is created; WinForms throws InvalidOperationException if
             // called afterward.
             Application.SetCompatibleTextRenderingDefault(false);
-            App.Stubs.EmptyHelper.DoNothing();
             Application.Run(new VeldaRex.Form1());
         }
     }

@@ -14,7 +14,6 @@ namespace VeldaRex
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public WelviniaStations(string title, string url)
 		{
-			App.Stubs.EmptyHelper.DoNothing();
 			Title = title;
 			Url = url;
 		}
