@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Windows.Forms.Design;
-using System.Runtime.CompilerServices;
 
 namespace ControlDesign
 {
@@ -10,7 +9,6 @@ namespace ControlDesign
 	/// </summary>
 	internal class ControlFilterDesigner : ControlDesigner
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void PostFilterProperties(IDictionary e)
 		{
 			// Each key comes from the string pool by offset; changing an offset removes a
@@ -32,7 +30,6 @@ namespace ControlDesign
 			base.PostFilterProperties(e);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void PostFilterEvents(IDictionary e)
 		{
 			e.Remove(StringPool.oOflS8TS4T(5400));

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 
 namespace DelegateBinding
@@ -9,7 +8,6 @@ namespace DelegateBinding
     {
         internal static Module ManifestModule;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void BindDelegateFields(int typemdt)
         {
             Type type = ManifestModule.ResolveType(33554432 + typemdt);
@@ -21,7 +19,6 @@ namespace DelegateBinding
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static DelegateBinder()
         {
             // Set once, before any binding call resolves tokens against it.

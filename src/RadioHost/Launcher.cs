@@ -5,7 +5,6 @@ namespace RadioHost
 {
     internal static class Launcher
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [STAThread]
         private static void Main()
         {

@@ -1,7 +1,5 @@
 namespace VeldaRex
 {
-	using System.Runtime.CompilerServices;
-
 	/// <summary>
 	/// One station entry, pairing a display title with its stream address.
 	/// </summary>
@@ -11,7 +9,6 @@ namespace VeldaRex
 
 		private string url;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public WelviniaStations(string title, string url)
 		{
 			Title = title;
@@ -20,20 +17,16 @@ namespace VeldaRex
 
 		public string Title
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get => 
 				title;
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set => 
 				title = value;
 		}
 
 		public string Url
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get => 
 				url;
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set => 
 				url = value;
 		}
