@@ -13,53 +13,53 @@ namespace ControlDesign
 		{
 			// Each key comes from the string pool by offset; changing an offset removes a
 			// different property or leaves one visible.
-			e.Remove(StringPool.oOflS8TS4T(5106));
-			e.Remove(StringPool.oOflS8TS4T(5128));
-			e.Remove(StringPool.oOflS8TS4T(5162));
-			e.Remove(StringPool.oOflS8TS4T(5188));
-			e.Remove(StringPool.oOflS8TS4T(5210));
-			e.Remove(StringPool.oOflS8TS4T(5224));
-			e.Remove(StringPool.oOflS8TS4T(5248));
-			e.Remove(StringPool.oOflS8TS4T(5272));
-			e.Remove(StringPool.oOflS8TS4T(5294));
-			e.Remove(StringPool.oOflS8TS4T(5306));
-			e.Remove(StringPool.oOflS8TS4T(5328));
-			e.Remove(StringPool.oOflS8TS4T(5350));
-			e.Remove(StringPool.oOflS8TS4T(5362));
-			e.Remove(StringPool.oOflS8TS4T(5384));
+			e.Remove(StringPool.GetString(5106));
+			e.Remove(StringPool.GetString(5128));
+			e.Remove(StringPool.GetString(5162));
+			e.Remove(StringPool.GetString(5188));
+			e.Remove(StringPool.GetString(5210));
+			e.Remove(StringPool.GetString(5224));
+			e.Remove(StringPool.GetString(5248));
+			e.Remove(StringPool.GetString(5272));
+			e.Remove(StringPool.GetString(5294));
+			e.Remove(StringPool.GetString(5306));
+			e.Remove(StringPool.GetString(5328));
+			e.Remove(StringPool.GetString(5350));
+			e.Remove(StringPool.GetString(5362));
+			e.Remove(StringPool.GetString(5384));
 			base.PostFilterProperties(e);
 		}
 
 		protected override void PostFilterEvents(IDictionary e)
 		{
-			e.Remove(StringPool.oOflS8TS4T(5400));
-			e.Remove(StringPool.oOflS8TS4T(5414));
-			e.Remove(StringPool.oOflS8TS4T(5440));
-			e.Remove(StringPool.oOflS8TS4T(5454));
-			e.Remove(StringPool.oOflS8TS4T(5482));
-			e.Remove(StringPool.oOflS8TS4T(5514));
-			e.Remove(StringPool.oOflS8TS4T(5562));
-			e.Remove(StringPool.oOflS8TS4T(5590));
-			e.Remove(StringPool.oOflS8TS4T(5632));
-			e.Remove(StringPool.oOflS8TS4T(5652));
-			e.Remove(StringPool.oOflS8TS4T(5674));
-			e.Remove(StringPool.oOflS8TS4T(5696));
-			e.Remove(StringPool.oOflS8TS4T(5716));
-			e.Remove(StringPool.oOflS8TS4T(5744));
-			e.Remove(StringPool.oOflS8TS4T(5782));
-			e.Remove(StringPool.oOflS8TS4T(5802));
-			e.Remove(StringPool.oOflS8TS4T(5818));
-			e.Remove(StringPool.oOflS8TS4T(5830));
-			e.Remove(StringPool.oOflS8TS4T(5846));
-			e.Remove(StringPool.oOflS8TS4T(5882));
-			e.Remove(StringPool.oOflS8TS4T(5930));
-			e.Remove(StringPool.oOflS8TS4T(5976));
-			e.Remove(StringPool.oOflS8TS4T(6026));
-			e.Remove(StringPool.oOflS8TS4T(6056));
-			e.Remove(StringPool.oOflS8TS4T(6082));
-			e.Remove(StringPool.oOflS8TS4T(6118));
-			e.Remove(StringPool.oOflS8TS4T(6158));
-			e.Remove(StringPool.oOflS8TS4T(6184));
+			e.Remove(StringPool.GetString(5400));
+			e.Remove(StringPool.GetString(5414));
+			e.Remove(StringPool.GetString(5440));
+			e.Remove(StringPool.GetString(5454));
+			e.Remove(StringPool.GetString(5482));
+			e.Remove(StringPool.GetString(5514));
+			e.Remove(StringPool.GetString(5562));
+			e.Remove(StringPool.GetString(5590));
+			e.Remove(StringPool.GetString(5632));
+			e.Remove(StringPool.GetString(5652));
+			e.Remove(StringPool.GetString(5674));
+			e.Remove(StringPool.GetString(5696));
+			e.Remove(StringPool.GetString(5716));
+			e.Remove(StringPool.GetString(5744));
+			e.Remove(StringPool.GetString(5782));
+			e.Remove(StringPool.GetString(5802));
+			e.Remove(StringPool.GetString(5818));
+			e.Remove(StringPool.GetString(5830));
+			e.Remove(StringPool.GetString(5846));
+			e.Remove(StringPool.GetString(5882));
+			e.Remove(StringPool.GetString(5930));
+			e.Remove(StringPool.GetString(5976));
+			e.Remove(StringPool.GetString(6026));
+			e.Remove(StringPool.GetString(6056));
+			e.Remove(StringPool.GetString(6082));
+			e.Remove(StringPool.GetString(6118));
+			e.Remove(StringPool.GetString(6158));
+			e.Remove(StringPool.GetString(6184));
 			base.PostFilterEvents(e);
 		}
 	}

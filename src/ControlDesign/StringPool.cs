@@ -8,7 +8,7 @@ namespace ControlDesign
 	/// </summary>
 	internal static class StringPool
 	{
-		internal static string oOflS8TS4T(int offset) =>
+		internal static string GetString(int offset) =>
 			offset.ToString(CultureInfo.InvariantCulture);
 	}
 }
