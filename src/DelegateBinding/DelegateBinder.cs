@@ -8,14 +8,14 @@ namespace DelegateBinding
     {
         internal static Module ManifestModule;
 
-        internal static void BindDelegateFields(int typemdt)
+        internal static void BindDelegateFields(int typeDefRow)
         {
-            Type type = ManifestModule.ResolveType(33554432 + typemdt);
+            Type type = ManifestModule.ResolveType(33554432 + typeDefRow);
             foreach (FieldInfo fieldInfo in type.GetFields())
             {
                 MethodInfo method = (MethodInfo)ManifestModule.ResolveMethod(fieldInfo.MetadataToken + 100663296);
                 // A null target sets a static field.
-                fieldInfo.SetValue(null, (Delegate)Delegate.CreateDelegate(type, method));
+                fieldInfo.SetValue(null, Delegate.CreateDelegate(type, method));
             }
         }
 
