@@ -130,59 +130,25 @@ namespace VeldaRex
 
         private static void ErrorWrite(object text)
         {
-            bool flag = false;
-            object obj = null;
-            try
+            lock (errorLock)
             {
-                // Flag becomes true only once the lock is held, so finally releases only a lock
-                // actually taken.
-                Monitor.Enter(obj = errorLock, ref flag);
-                string text2 = string.Concat("fLFIU5KW3F0hXgB942.C6N4ot120LDfJiC54I.A1uCbfOhqgF", text);
-                WriteRaw(rawErrorPath, text2);
-            }
-            finally
-            {
-                if (flag)
-                {
-                    Monitor.Exit(obj);
-                }
+                WriteRaw(rawErrorPath, string.Concat("fLFIU5KW3F0hXgB942.C6N4ot120LDfJiC54I.A1uCbfOhqgF", text));
             }
         }
 
         private static void RawWriteDone(object txt)
         {
-            bool flag = false;
-            object obj = null;
-            try
+            lock (rawLock)
             {
-                Monitor.Enter(obj = rawLock, ref flag);
-                string text = txt.ToString();
-                WriteRaw(rawLogPath, text);
-            }
-            finally
-            {
-                if (flag)
-                {
-                    Monitor.Exit(obj);
-                }
+                WriteRaw(rawLogPath, txt.ToString());
             }
         }
 
         private static void HistoryWrite(object line)
         {
-            bool flag = false;
-            object obj = null;
-            try
+            lock (historyLock)
             {
-                Monitor.Enter(obj = historyLock, ref flag);
                 RawHistoryWriteDone(historyLogPath, line.ToString());
-            }
-            finally
-            {
-                if (flag)
-                {
-                    Monitor.Exit(obj);
-                }
             }
         }
 
