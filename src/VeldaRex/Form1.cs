@@ -121,9 +121,7 @@ namespace VeldaRex
 				new WelviniaStations("MUSIC | PERÚ<11>", "http://stream.example:8955/;"),
 				new WelviniaStations("MUSIC | PERÚ<15>", "http://stream.example:8959/;")
             };
-			var bs = new BindingSource();
-			bs.DataSource = stations;
-			stationComboBox.DataSource = bs.DataSource;
+			stationComboBox.DataSource = stations;
 
 			stationComboBox.SelectedIndex = 0;
 			streamUrl = (string)stationComboBox.SelectedValue;
